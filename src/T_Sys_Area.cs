@@ -46,7 +46,7 @@ namespace CallCenterApi.DAL
       parameterArray[4].Value = (object) model.F_State;
       parameterArray[5].Value = (object) model.F_CreateUser;
       object single = DbHelperSQL.GetSingle(stringBuilder.ToString(), parameterArray);
-      return (object) single != null ? Convert.ToInt32(single) : 0;
+      return single != null ? Convert.ToInt32(single) : 0;
     }
 
     public bool Update(CallCenterApi.Model.T_Sys_Area model)
@@ -122,7 +122,7 @@ namespace CallCenterApi.DAL
       };
       spParams[0].Value = (object) F_AreaId;
       DataSet dataSet = DbHelperSQL.Query(stringBuilder.ToString(), spParams);
-      return dataSet.Tables[0].Rows.Count <= 0 ? (CallCenterApi.Model.T_Sys_Area) null : this.DataRowToModel(dataSet.Tables[0].Rows[0]);
+      return dataSet.Tables[0].Rows.Count <= 0 ? null : this.DataRowToModel(dataSet.Tables[0].Rows[0]);
     }
 
     public CallCenterApi.Model.T_Sys_Area DataRowToModel(DataRow row)
@@ -135,13 +135,13 @@ namespace CallCenterApi.DAL
         if (row["F_AreaName"] != null)
           tSysArea.F_AreaName = row["F_AreaName"].ToString();
         if (row["F_Sort"] != null && row["F_Sort"].ToString() != "")
-          tSysArea.F_Sort = new int?(int.Parse(row["F_Sort"].ToString()));
+          tSysArea.F_Sort = int.Parse(row["F_Sort"].ToString());
         if (row["F_PrentId"] != null && row["F_PrentId"].ToString() != "")
-          tSysArea.F_PrentId = new int?(int.Parse(row["F_PrentId"].ToString()));
+          tSysArea.F_PrentId = int.Parse(row["F_PrentId"].ToString());
         if (row["F_CreateDate"] != null && row["F_CreateDate"].ToString() != "")
-          tSysArea.F_CreateDate = new DateTime?(DateTime.Parse(row["F_CreateDate"].ToString()));
+          tSysArea.F_CreateDate = DateTime.Parse(row["F_CreateDate"].ToString());
         if (row["F_State"] != null && row["F_State"].ToString() != "")
-          tSysArea.F_State = new int?(int.Parse(row["F_State"].ToString()));
+          tSysArea.F_State = int.Parse(row["F_State"].ToString());
         if (row["F_CreateUser"] != null)
           tSysArea.F_CreateUser = row["F_CreateUser"].ToString();
       }
@@ -163,7 +163,7 @@ namespace CallCenterApi.DAL
       StringBuilder stringBuilder = new StringBuilder();
       stringBuilder.Append("select ");
       if (Top > 0)
-        stringBuilder.Append(" top " + (object) Top);
+        stringBuilder.Append(" top " + Top);
       stringBuilder.Append(" F_AreaId,F_AreaName,F_Sort,F_PrentId,F_CreateDate,F_State,F_CreateUser ");
       stringBuilder.Append(" FROM T_Sys_Area ");
       if (strWhere.Trim() != "")
@@ -179,7 +179,7 @@ namespace CallCenterApi.DAL
       if (strWhere.Trim() != "")
         stringBuilder.Append(" where " + strWhere);
       object single = DbHelperSQL.GetSingle(stringBuilder.ToString());
-      return (object) single != null ? Convert.ToInt32(single) : 0;
+      return single != null ? Convert.ToInt32(single) : 0;
     }
 
     public DataSet GetListByPage(string strWhere, string orderby, int startIndex, int endIndex)
@@ -195,7 +195,7 @@ namespace CallCenterApi.DAL
       if (!string.IsNullOrEmpty(strWhere.Trim()))
         stringBuilder.Append(" WHERE " + strWhere);
       stringBuilder.Append(" ) TT");
-      stringBuilder.AppendFormat(" WHERE TT.Row between {0} and {1}", (object) startIndex, (object) endIndex);
+      stringBuilder.AppendFormat(" WHERE TT.Row between {0} and {1}", startIndex, endIndex);
       return DbHelperSQL.Query(stringBuilder.ToString());
     }
   }

@@ -56,7 +56,7 @@ namespace CallCenterApi.DAL
       parameterArray[9].Value = (object) model.F_DeleteUser;
       parameterArray[10].Value = (object) model.F_DeleteTime;
       object single = DbHelperSQL.GetSingle(stringBuilder.ToString(), parameterArray);
-      return (object) single != null ? Convert.ToInt32(single) : 0;
+      return single != null ? Convert.ToInt32(single) : 0;
     }
 
     public bool Update(CallCenterApi.Model.T_Sys_Class model)
@@ -147,7 +147,7 @@ namespace CallCenterApi.DAL
       };
       spParams[0].Value = (object) F_Id;
       DataSet dataSet = DbHelperSQL.Query(stringBuilder.ToString(), spParams);
-      return dataSet.Tables[0].Rows.Count <= 0 ? (CallCenterApi.Model.T_Sys_Class) null : this.DataRowToModel(dataSet.Tables[0].Rows[0]);
+      return dataSet.Tables[0].Rows.Count <= 0 ? null : this.DataRowToModel(dataSet.Tables[0].Rows[0]);
     }
 
     public CallCenterApi.Model.T_Sys_Class DataRowToModel(DataRow row)
@@ -168,17 +168,17 @@ namespace CallCenterApi.DAL
         if (row["F_Remark"] != null)
           tSysClass.F_Remark = row["F_Remark"].ToString();
         if (row["F_State"] != null && row["F_State"].ToString() != "")
-          tSysClass.F_State = new int?(int.Parse(row["F_State"].ToString()));
+          tSysClass.F_State = int.Parse(row["F_State"].ToString());
         if (row["F_CreateUser"] != null)
           tSysClass.F_CreateUser = row["F_CreateUser"].ToString();
         if (row["F_CreateTime"] != null && row["F_CreateTime"].ToString() != "")
-          tSysClass.F_CreateTime = new DateTime?(DateTime.Parse(row["F_CreateTime"].ToString()));
+          tSysClass.F_CreateTime = DateTime.Parse(row["F_CreateTime"].ToString());
         if (row["F_IsDelete"] != null && row["F_IsDelete"].ToString() != "")
-          tSysClass.F_IsDelete = new int?(int.Parse(row["F_IsDelete"].ToString()));
+          tSysClass.F_IsDelete = int.Parse(row["F_IsDelete"].ToString());
         if (row["F_DeleteUser"] != null)
           tSysClass.F_DeleteUser = row["F_DeleteUser"].ToString();
         if (row["F_DeleteTime"] != null && row["F_DeleteTime"].ToString() != "")
-          tSysClass.F_DeleteTime = new DateTime?(DateTime.Parse(row["F_DeleteTime"].ToString()));
+          tSysClass.F_DeleteTime = DateTime.Parse(row["F_DeleteTime"].ToString());
       }
       return tSysClass;
     }
@@ -198,7 +198,7 @@ namespace CallCenterApi.DAL
       StringBuilder stringBuilder = new StringBuilder();
       stringBuilder.Append("select ");
       if (Top > 0)
-        stringBuilder.Append(" top " + (object) Top);
+        stringBuilder.Append(" top " + Top);
       stringBuilder.Append(" F_Id,F_Code,F_Name,F_InTime,F_OutTime,F_Remark,F_State,F_CreateUser,F_CreateTime,F_IsDelete,F_DeleteUser,F_DeleteTime ");
       stringBuilder.Append(" FROM T_Sys_Class ");
       if (strWhere.Trim() != "")
@@ -214,7 +214,7 @@ namespace CallCenterApi.DAL
       if (strWhere.Trim() != "")
         stringBuilder.Append(" where " + strWhere);
       object single = DbHelperSQL.GetSingle(stringBuilder.ToString());
-      return (object) single != null ? Convert.ToInt32(single) : 0;
+      return single != null ? Convert.ToInt32(single) : 0;
     }
 
     public DataSet GetListByPage(string strWhere, string orderby, int startIndex, int endIndex)
@@ -230,7 +230,7 @@ namespace CallCenterApi.DAL
       if (!string.IsNullOrEmpty(strWhere.Trim()))
         stringBuilder.Append(" WHERE " + strWhere);
       stringBuilder.Append(" ) TT");
-      stringBuilder.AppendFormat(" WHERE TT.Row between {0} and {1}", (object) startIndex, (object) endIndex);
+      stringBuilder.AppendFormat(" WHERE TT.Row between {0} and {1}", startIndex, endIndex);
       return DbHelperSQL.Query(stringBuilder.ToString());
     }
   }
